@@ -169,13 +169,11 @@ public class GameControllerScript : MonoBehaviour {
  
 		if (femalepass) {
 
-			// Random.RandomRange with ints excludes the upper bound, so Length - 1 never picks the
-			// last clip; with 3 clips only indices 0 and 1 play. An empty array throws.
-			audiosource.clip = femaleenterclips [(Random.RandomRange (0, femaleenterclips.Length - 1))];
+			audiosource.clip = femaleenterclips [(Random.RandomRange (0, femaleenterclips.Length))];
 
 		} else {
 
-			audiosource.clip = maleenterclips [(Random.RandomRange (0, maleenterclips.Length - 1))];
+			audiosource.clip = maleenterclips [(Random.RandomRange (0, maleenterclips.Length))];
 		}
 
 

@@ -17,8 +17,7 @@ public class HelicopterScript : MonoBehaviour {
         if(Car==null){
             Car = GameObject.FindGameObjectWithTag("Player");
         }
-        // Distances of exactly 5, 10, 20 to 30, or 40 match no branch and keep the previous
-        // volume.
+        // Distances of exactly 5, 10, 20, 30 or 40 match no branch and keep the previous volume.
         if(Vector3.Distance(transform.position,Car.transform.position)<5){
             GetComponent<AudioSource>().volume=1;
         }
@@ -29,6 +28,10 @@ public class HelicopterScript : MonoBehaviour {
 
         if(Vector3.Distance(transform.position,Car.transform.position)>10 && Vector3.Distance(transform.position,Car.transform.position)<20){
             GetComponent<AudioSource>().volume=0.6f;
+        }
+
+        if(Vector3.Distance(transform.position,Car.transform.position)>20 && Vector3.Distance(transform.position,Car.transform.position)<30){
+            GetComponent<AudioSource>().volume=0.4f;
         }
 
         if(Vector3.Distance(transform.position,Car.transform.position)>30 && Vector3.Distance(transform.position,Car.transform.position)<40)
