@@ -102,10 +102,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
 
-        public override string name {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
+        public override string name { get { return gameObject.name; } }
 
         public T GetComponent<T>()
         {
