@@ -27,21 +27,26 @@ namespace UnityEngine
             now = 0;
         }
 
-        internal static IEnumerable<GameObject> Active()
+        internal static List<GameObject> Active()
         {
             return scene.Where(o => o.activeInHierarchy).ToList();
         }
 
         internal static void Schedule(MonoBehaviour target, string method, float seconds)
         {
-            calls.Add(new Call { target = target, method = method, due = now + (long)System.Math.Round(seconds * 1000) });
+            calls.Add(new Call { target = target, method = method, due = now + Milliseconds(seconds) });
+        }
+
+        static long Milliseconds(float seconds)
+        {
+            return (long)System.Math.Round(seconds * 1000);
         }
 
         // One frame: Start, Update, agents, triggers, then each Invoke whose time has come.
         public static void Frame(float seconds, params KeyCode[] keys)
         {
             Time.deltaTime = seconds;
-            now += (long)System.Math.Round(seconds * 1000);
+            now += Milliseconds(seconds);
             Input.down = keys;
             List<MonoBehaviour> scripts = Active().SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour script in scripts) {
@@ -65,10 +70,12 @@ namespace UnityEngine
                 }
             }
 
-            foreach (GameObject owner in Active()) {
+            // What stands in which trigger is read once for the frame, before any script hears of it.
+            List<GameObject> active = Active();
+            foreach (GameObject owner in active) {
                 foreach (BoxCollider box in owner.GetComponents<BoxCollider>()) {
                     if (box.enabled && box.isTrigger) {
-                        foreach (GameObject other in Active()) {
+                        foreach (GameObject other in active) {
                             if (other != owner && Inside(box, other.transform.position)) {
                                 foreach (Collider col in other.GetComponents<Collider>().Where(c => c.enabled)) {
                                     foreach (MonoBehaviour script in owner.GetComponents<MonoBehaviour>()) {
