@@ -379,7 +379,7 @@ public class GameControllerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Hides props left from a previous level, then spawns the current level's prefab at its own
+    /// Removes props left from a previous level, then spawns the current level's prefab at its own
     /// stored position.
     /// </summary>
     public void LevelPropEnable(){
@@ -388,17 +388,13 @@ public class GameControllerScript : MonoBehaviour {
 
         Instantiate(LevelProps[PlayerPrefs.GetInt("SelectedLevel")],LevelProps[PlayerPrefs.GetInt("SelectedLevel")].transform.position,LevelProps[PlayerPrefs.GetInt("SelectedLevel")].transform.rotation);
     }
-    /// <summary>
-    /// Only deactivates; the inactive copies stay in the scene and are no longer found by the tag
-    /// search.
-    /// </summary>
     public void LevelPropsDestroy(){
         GameObject[] RampContainers = GameObject.FindGameObjectsWithTag("LevelProps");
 
         foreach (GameObject RampContainer in RampContainers)
         {
             
-                RampContainer.SetActive(false);
+                Destroy(RampContainer);
             
         }
     }
