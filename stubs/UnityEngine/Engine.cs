@@ -62,7 +62,9 @@ namespace UnityEngine
             }
             Input.down = new KeyCode[0];
 
-            foreach (NavMeshAgent agent in Active().SelectMany(o => o.GetComponents<NavMeshAgent>())) {
+            // The objects left active by Update; agents move them, and the trigger pass reads the same list.
+            List<GameObject> active = Active();
+            foreach (NavMeshAgent agent in active.SelectMany(o => o.GetComponents<NavMeshAgent>())) {
                 if (agent.enabled && agent.hasDestination) {
                     float distance = Vector3.Distance(agent.transform.position, agent.destination);
                     float step = agent.speed * seconds;
@@ -70,8 +72,6 @@ namespace UnityEngine
                 }
             }
 
-            // What stands in which trigger is read once for the frame, before any script hears of it.
-            List<GameObject> active = Active();
             foreach (GameObject owner in active) {
                 foreach (BoxCollider box in owner.GetComponents<BoxCollider>()) {
                     if (box.enabled && box.isTrigger) {
