@@ -389,12 +389,12 @@ public class GameControllerScript : MonoBehaviour {
         Instantiate(LevelProps[PlayerPrefs.GetInt("SelectedLevel")],LevelProps[PlayerPrefs.GetInt("SelectedLevel")].transform.position,LevelProps[PlayerPrefs.GetInt("SelectedLevel")].transform.rotation);
     }
     public void LevelPropsDestroy(){
-        GameObject[] RampContainers = GameObject.FindGameObjectsWithTag("LevelProps");
+        GameObject[] Props = GameObject.FindGameObjectsWithTag("LevelProps");
 
-        foreach (GameObject RampContainer in RampContainers)
+        foreach (GameObject Prop in Props)
         {
             
-                Destroy(RampContainer);
+                Destroy(Prop);
             
         }
     }
@@ -528,12 +528,12 @@ public class GameControllerScript : MonoBehaviour {
 
 
 		// Removes the showroom cab spawned by nextcar so it does not stay in the level scene.
-		GameObject[] RampContainers = GameObject.FindGameObjectsWithTag("Cardisplay");
+		GameObject[] Cardisplays = GameObject.FindGameObjectsWithTag("Cardisplay");
 
-		foreach (GameObject RampContainer in RampContainers)
+		foreach (GameObject Cardisplay in Cardisplays)
 		{
 		   
-				Destroy(RampContainer);
+				Destroy(Cardisplay);
 		 
 		}
 
@@ -636,12 +636,12 @@ public class GameControllerScript : MonoBehaviour {
     /// </summary>
     public void nextcar()
     {
-                GameObject[] RampContainers = GameObject.FindGameObjectsWithTag("Cardisplay");
+                GameObject[] Cardisplays = GameObject.FindGameObjectsWithTag("Cardisplay");
 
-        foreach (GameObject RampContainer in RampContainers)
+        foreach (GameObject Cardisplay in Cardisplays)
         {
            
-                Destroy(RampContainer);
+                Destroy(Cardisplay);
          
         }
 
