@@ -198,7 +198,7 @@ public class GameControllerScript : MonoBehaviour {
         // then frozen again below for the teleport.
         Taxi.GetComponent<Rigidbody> ().isKinematic = false;
         Taxi.GetComponent<RCC_CarControllerV3> ().repairNow = true;
-        Taxi.GetComponent<Rigidbody> ().velocity = new Vector3 (0f, 0f, 0f);
+        Taxi.GetComponent<Rigidbody> ().velocity = Vector3.zero;
         Taxinside.GetComponent<Animator> ().Play ("Taxidoorclose");
 		Taxinside.GetComponent<Animator> ().Play ("BackLeftDoorClose");
 

@@ -35,7 +35,7 @@ public class LevelFailed : MonoBehaviour {
 
 
             GameControllerScript.gcs.RccCanvas.SetActive(false);
-            car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+            car.GetComponent<Rigidbody>().velocity = Vector3.zero;
             Invoke("RunTowardstarget", 5);
         }
 
@@ -44,7 +44,7 @@ public class LevelFailed : MonoBehaviour {
     public void RunTowardstarget()
     {
 		car.GetComponent<Rigidbody>().isKinematic=false;
-		car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+		car.GetComponent<Rigidbody>().velocity = Vector3.zero;
         GameControllerScript.gcs.passengerrunaway();
         GameControllerScript.gcs.LevelFailed();
     }
