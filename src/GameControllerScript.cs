@@ -151,8 +151,6 @@ public class GameControllerScript : MonoBehaviour {
 
 			EnterCarAudio ();
 
-		} else {
-			
 		}
 
 	}
@@ -169,11 +167,11 @@ public class GameControllerScript : MonoBehaviour {
  
 		if (femalepass) {
 
-			audiosource.clip = femaleenterclips [(Random.RandomRange (0, femaleenterclips.Length))];
+			audiosource.clip = femaleenterclips [Random.RandomRange (0, femaleenterclips.Length)];
 
 		} else {
 
-			audiosource.clip = maleenterclips [(Random.RandomRange (0, maleenterclips.Length))];
+			audiosource.clip = maleenterclips [Random.RandomRange (0, maleenterclips.Length)];
 		}
 
 

@@ -27,11 +27,9 @@ public class LevelFailed : MonoBehaviour {
         {
             car.GetComponent<ScreamMeterScript>().enabled = false;
             GameControllerScript.gcs.passenger();
-			BoxCollider[] bc = gameObject.GetComponents<BoxCollider>();
-
 			// Turns off the second box collider on this object so the drop-off cannot fire again.
 			// The object needs at least two.
-			bc[1].enabled = false;
+			gameObject.GetComponents<BoxCollider>()[1].enabled = false;
 
 
             GameControllerScript.gcs.RccCanvas.SetActive(false);
